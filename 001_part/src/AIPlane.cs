@@ -117,7 +117,7 @@ public class AIPlane : MonoBehaviour
         audio.clip = bulletSound;
     }
 
-    void TakeDamage(int damage)
+    void TakeDamage(float damage)
     {
         Health -= damage;
         SetDamageColor();

@@ -228,7 +228,7 @@ public class AITurel : MonoBehaviour
 		}     	
 	}
 
-	void TakeDamage (int damage)
+	void TakeDamage (float damage)
 	{
 		Health -= damage;
 		SetDamageColor();

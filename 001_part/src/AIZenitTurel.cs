@@ -195,7 +195,7 @@ public class AIZenitTurel : MonoBehaviour
 		Health -= hp;
 	}
 		
-	void TakeDamage(int damage)
+	void TakeDamage(float damage)
 	{
 		Health -= damage;
 		SetDamageColor();

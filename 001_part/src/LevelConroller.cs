@@ -45,6 +45,8 @@ public class LevelConroller : MonoBehaviour
     }
     public List<MainTraectory> LevelEnemies = new List<MainTraectory>();
 
+    public enum difficulty { EASY = 0, NORMAL = 1, HARD = 2 }
+
     public static LevelConroller instance;
 
     public string levelName = string.Empty;
@@ -161,7 +163,11 @@ public class LevelConroller : MonoBehaviour
     {
         // The player is spawned only when "replay" is missing or not positive.
         if (PlayerPrefs.GetInt("replay", -1) <= 0)
+        {
             _playerSpawner.spawnPlayer();
+            if (_playerUnitStats != null)
+                PlayerScript.instance.Health = _playerUnitStats.health;
+        }
     }
 
     /// <summary>

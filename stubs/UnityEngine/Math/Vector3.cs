@@ -1,0 +1,120 @@
+// Stand-in for Unity's Vector3 (engine not on this machine): the 3D vector with Unity's conventions (left-handed, Y up, Z forward).
+using System;
+using System.Globalization;
+
+namespace UnityEngine
+{
+	/// A 3D vector or point, as Unity's.
+	public struct Vector3
+	{
+		public float x;
+		public float y;
+		public float z;
+
+		public Vector3(float x, float y, float z) { this.x = x; this.y = y; this.z = z; }
+		public Vector3(float x, float y) { this.x = x; this.y = y; z = 0f; }
+
+		public static Vector3 zero { get { return new Vector3(0f, 0f, 0f); } }
+		public static Vector3 one { get { return new Vector3(1f, 1f, 1f); } }
+		public static Vector3 up { get { return new Vector3(0f, 1f, 0f); } }
+		public static Vector3 down { get { return new Vector3(0f, -1f, 0f); } }
+		public static Vector3 left { get { return new Vector3(-1f, 0f, 0f); } }
+		public static Vector3 right { get { return new Vector3(1f, 0f, 0f); } }
+		public static Vector3 forward { get { return new Vector3(0f, 0f, 1f); } }
+		public static Vector3 back { get { return new Vector3(0f, 0f, -1f); } }
+
+		/// Component by index: 0 x, 1 y, 2 z.
+		public float this[int index]
+		{
+			get
+			{
+				switch (index) { case 0: return x; case 1: return y; case 2: return z; }
+				throw new IndexOutOfRangeException("Invalid Vector3 index!");
+			}
+			set
+			{
+				switch (index) { case 0: x = value; break; case 1: y = value; break; case 2: z = value; break;
+					default: throw new IndexOutOfRangeException("Invalid Vector3 index!"); }
+			}
+		}
+
+		public float magnitude { get { return (float)Math.Sqrt(x * x + y * y + z * z); } }
+		public float sqrMagnitude { get { return x * x + y * y + z * z; } }
+
+		/// This vector with length 1, or zero when it is too short (as Unity).
+		public Vector3 normalized
+		{
+			get
+			{
+				float m = magnitude;
+				return m > 1e-5f ? this / m : zero;
+			}
+		}
+
+		public void Normalize() { this = normalized; }
+
+		public static float Distance(Vector3 a, Vector3 b) { return (a - b).magnitude; }
+		public static float Dot(Vector3 a, Vector3 b) { return a.x * b.x + a.y * b.y + a.z * b.z; }
+
+		/// Cross product (Unity's formula; in the left-handed frame Cross(right, up) = forward).
+		public static Vector3 Cross(Vector3 a, Vector3 b)
+		{
+			return new Vector3(a.y * b.z - a.z * b.y, a.z * b.x - a.x * b.z, a.x * b.y - a.y * b.x);
+		}
+
+		/// Unsigned angle in degrees between two directions (90 when one is zero, as Unity 4).
+		public static float Angle(Vector3 from, Vector3 to)
+		{
+			if (from.magnitude <= 1e-5f || to.magnitude <= 1e-5f) return 90f;
+			double d = Math.Sqrt((double)from.sqrMagnitude * to.sqrMagnitude);
+			double c = ((double)from.x * to.x + (double)from.y * to.y + (double)from.z * to.z) / d;
+			return (float)(Math.Acos(Math.Max(-1.0, Math.Min(1.0, c))) * (180.0 / Math.PI));
+		}
+
+		/// Linear interpolation, t clamped to 0..1.
+		public static Vector3 Lerp(Vector3 a, Vector3 b, float t)
+		{
+			t = Mathf.Clamp01(t);
+			return new Vector3(a.x + (b.x - a.x) * t, a.y + (b.y - a.y) * t, a.z + (b.z - a.z) * t);
+		}
+
+		public static Vector3 Scale(Vector3 a, Vector3 b) { return new Vector3(a.x * b.x, a.y * b.y, a.z * b.z); }
+		public void Scale(Vector3 s) { x *= s.x; y *= s.y; z *= s.z; }
+
+		/// Projection of v onto onNormal.
+		public static Vector3 Project(Vector3 v, Vector3 onNormal)
+		{
+			float d = Dot(onNormal, onNormal);
+			return d < Mathf.Epsilon ? zero : onNormal * Dot(v, onNormal) / d;
+		}
+
+		public static Vector3 operator +(Vector3 a, Vector3 b) { return new Vector3(a.x + b.x, a.y + b.y, a.z + b.z); }
+		public static Vector3 operator -(Vector3 a, Vector3 b) { return new Vector3(a.x - b.x, a.y - b.y, a.z - b.z); }
+		public static Vector3 operator -(Vector3 a) { return new Vector3(-a.x, -a.y, -a.z); }
+		public static Vector3 operator *(Vector3 a, float d) { return new Vector3(a.x * d, a.y * d, a.z * d); }
+		public static Vector3 operator *(float d, Vector3 a) { return new Vector3(a.x * d, a.y * d, a.z * d); }
+		public static Vector3 operator /(Vector3 a, float d) { return new Vector3(a.x / d, a.y / d, a.z / d); }
+
+		/// Approximate equality, as Unity (difference shorter than about 1e-5).
+		public static bool operator ==(Vector3 a, Vector3 b) { return (a - b).sqrMagnitude < 9.99999944E-11f; }
+		public static bool operator !=(Vector3 a, Vector3 b) { return !(a == b); }
+
+		public override bool Equals(object other)
+		{
+			if (!(other is Vector3)) return false;
+			Vector3 v = (Vector3)other;
+			return x.Equals(v.x) && y.Equals(v.y) && z.Equals(v.z);
+		}
+
+		public override int GetHashCode() { return x.GetHashCode() ^ (y.GetHashCode() << 2) ^ (z.GetHashCode() >> 2); }
+
+		/// "(1.0, 2.0, 3.0)", as Unity.
+		public override string ToString()
+		{
+			return string.Format(CultureInfo.InvariantCulture, "({0:F1}, {1:F1}, {2:F1})", x, y, z);
+		}
+
+		public static implicit operator Vector2(Vector3 v) { return new Vector2(v.x, v.y); }
+		public static implicit operator Vector3(Vector2 v) { return new Vector3(v.x, v.y, 0f); }
+	}
+}
