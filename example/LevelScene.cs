@@ -110,7 +110,9 @@ public class LevelScene
 		scene.Level.LevelEnemies.Add(scene.MakeWave());
 		level.SetActive(true);
 
-		scene.Skills = MakeShop(new List<PlayerSkills.GUNSKILLS> { GunSkill("GUN_2_SHOT_SKILL", 1, PlayerScript.TUREL_TYPE.GUN_2_SHOT, EPlayerSkills.gunSkill, 10, 150, 0.25f) });
+		PlayerSkills.GUNSKILLS defaultGun = GunSkill("GUN_2_SHOT_SKILL", 1, PlayerScript.TUREL_TYPE.GUN_2_SHOT, EPlayerSkills.gunSkill, 10, 150, 0.25f);
+		defaultGun.avariable = true;
+		scene.Skills = MakeShop(new List<PlayerSkills.GUNSKILLS> { defaultGun });
 		scene.Turret = scene.MakeTurret(new Vector3(12, 0, 25));
 		scene.Flak = scene.MakeFlak(new Vector3(-12, 0, 20));
 		return scene;

@@ -19,8 +19,9 @@ public class Bullet : BulletBase
 
 	private bool shootEnable = true;
 
-	void Start() 
+	protected override void Awake() 
 	{
+		base.Awake();
 		ConfigureDamage();
 	}
 
