@@ -55,6 +55,55 @@ public class EnemyTests
 	}
 
 	[Fact]
+	public void PlaneFallsAsBurningWreckOntoTerrain()
+	{
+		LevelScene s = LevelScene.Build(1);
+		s.Level.SpawnEnable = false;
+		Host.Step();
+		GameObject go = (GameObject)Object.Instantiate(s.EnemyPlane, new Vector3(0, 40, 20), Quaternion.identity);
+		AIPlane plane = go.GetComponent<AIPlane>();
+		plane.monetObj = null;
+		GameObject ground = LevelScene.Make("Ground", null, new Vector3(0, -970, 20), "LevelTerrain");
+		LevelScene.AddSphere<Collider>(ground, 1000);
+		ground.SetActive(true);
+		// a seed whose first roll is above 70 picks the falling wreck
+		int seed = 0;
+		do { Random.seed = ++seed; } while (Random.Range(0, 100) <= 70);
+		Random.seed = seed;
+		plane.applyDamage(100);
+		Host.Step();
+		Assert.True(plane);
+		Assert.Equal(LayerMask.NameToLayer("EnemyDestroy"), go.layer);
+		Assert.Equal(Color.black, go.transform.Find("Body").GetChild(0).renderer.material.GetColor("_Color"));
+		Transform fire = plane.DeadFireContainer[0].GetChild(0);
+		float y = 40;
+		for (int i = 0; i < 150 && plane; i++, Host.Step())
+			y = go.transform.position.y;
+		// it fell onto the ground (top at 30) and blew up there; its fire outlives it by DeadFireTimeOut
+		Assert.True(y < 35);
+		Assert.False(plane);
+		Assert.Equal(1, s.EndLevel.deadEnemyCnt);
+		Assert.True(fire && fire.parent == null);
+		Host.Run(1);
+		Assert.False(fire);
+	}
+
+	[Fact]
+	public void KamikadzeRamsThePlayer()
+	{
+		LevelScene s = LevelScene.Build(1);
+		s.Level.SpawnEnable = false;
+		Host.Step();
+		GameObject go = (GameObject)Object.Instantiate(s.EnemyPlane, PlayerScript.getPosition + new Vector3(30, 0, 30), Quaternion.identity);
+		go.GetComponent<AIPlane>().Health = 1e6f;
+		go.AddComponent<Kamikadze>();
+		Host.Run(2);
+		Assert.False(go);
+		Assert.Equal(1, s.EndLevel.deadEnemyCnt);
+		Assert.Equal(2, PlayerPrefs.GetInt("playerLives"));
+	}
+
+	[Fact]
 	public void GroundTurret()
 	{
 		LevelScene s = LevelScene.Build(1);

@@ -76,6 +76,26 @@ public class WeaponTests
 		Assert.True(rocket == null);
 		Assert.Equal(75, PlayerScript.instance.Health);
 		Assert.Equal(1, Named("Explosion(Clone)"));
+		// The pooled Rocket flies ahead into the player; one aimed past it is gone after its timeOut.
+		GameObject prefab = LevelScene.MakePrefab("EnemyRocket");
+		Rocket proto = prefab.AddComponent<Rocket>();
+		proto.explosion = s.Explosion;
+		proto.Damage = 10;
+		proto.speed = 50;
+		LevelScene.AddSphere<Collider>(prefab, 0.5f);
+		BulletsManager pool = Object.FindObjectOfType<BulletsManager>();
+		pool.BulletPrefabs = pool.BulletPrefabs.Concat(new[] { prefab }).ToArray();
+		Rocket hit = (Rocket)BulletsManager.GetFreeBullet("EnemyRocket");
+		hit.Launch(PlayerScript.getPosition + new Vector3(0, 0, 20), Quaternion.LookRotation(Vector3.back), Vector3.zero);
+		Rocket slow = (Rocket)BulletsManager.GetFreeBullet("EnemyRocket");
+		slow.speed = 1;
+		slow.Launch(PlayerScript.getPosition + new Vector3(10, 0, 0), Quaternion.LookRotation(Vector3.right), Vector3.zero);
+		Host.Run(1);
+		Assert.Equal(65, PlayerScript.instance.Health);
+		Assert.False(hit.gameObject.activeSelf);
+		Assert.True(slow.gameObject.activeSelf);
+		Host.Run(2.1f);
+		Assert.False(slow.gameObject.activeSelf);
 	}
 
 	[Theory]
@@ -105,6 +125,17 @@ public class WeaponTests
 		Host.Run(1);
 		Assert.True(s.Turret == null);
 		Assert.Equal(1, s.EndLevel.deadEnemyCnt);
+		// A duga bullet hurts by trigger: the flak, off the camera ray's layer, is hit only that way.
+		s.Flak.gameObject.layer = 0;
+		GameObject prefab = LevelScene.MakePrefab("Duga", "Bullet");
+		prefab.AddComponent<BulletPlayer>().itIsDuga = true;
+		prefab.GetComponent<BulletPlayer>().Damage = 5;
+		LevelScene.AddBody(prefab, true);
+		LevelScene.AddSphere<Collider>(prefab, 1, true);
+		GameObject duga = (GameObject)Object.Instantiate(prefab);
+		duga.GetComponent<BulletPlayer>().Launch(s.Flak.transform.position + new Vector3(0, 0, -10), Quaternion.identity, 20f);
+		Host.Run(1);
+		Assert.Equal(25, s.Flak.Health, 3);
 	}
 
 	[Fact]
