@@ -12,8 +12,6 @@ namespace UnityEngine
 			get { return _enabled; }
 			set { if (_enabled == value) return; _enabled = value; EnabledChanged(); }
 		}
-		/// Enabled and on an object active in the hierarchy.
-		public bool isActiveAndEnabled { get { return _enabled && _gameObject != null && _gameObject.activeInHierarchy; } }
 
 		internal virtual void EnabledChanged() { }
 	}

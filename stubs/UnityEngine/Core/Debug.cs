@@ -7,8 +7,6 @@ namespace UnityEngine
 	public static class Debug
 	{
 		public static void Log(object message) { Console.Out.WriteLine(Text(message)); }
-		/// Prefixed "WARNING: ".
-		public static void LogWarning(object message) { Console.Out.WriteLine("WARNING: " + Text(message)); }
 		/// Prefixed "ERROR: ".
 		public static void LogError(object message) { Console.Out.WriteLine("ERROR: " + Text(message)); }
 		static string Text(object message) { return message == null ? "Null" : message.ToString(); }

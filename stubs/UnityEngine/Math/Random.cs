@@ -1,4 +1,4 @@
-// Stand-in for Unity's Random (engine not on this machine): seeded random numbers; int Range excludes the max, float Range includes both ends.
+// Stand-in for Unity's Random (engine not on this machine): seeded random numbers; int Range excludes the max.
 namespace UnityEngine
 {
 	/// Random numbers, as Unity's; the host reseeds with a fixed seed on Reset so runs repeat.
@@ -14,12 +14,6 @@ namespace UnityEngine
 			get { return _seed; }
 			set { _seed = value; _rng = new System.Random(value); }
 		}
-
-		/// A float in 0..1, both ends included.
-		public static float value { get { return _rng.Next(0, 0x1000001) / (float)0x1000000; } }
-
-		/// A float in min..max, both ends included.
-		public static float Range(float min, float max) { return min + (max - min) * value; }
 
 		/// An int in min..max-1 (max excluded); min when min == max.
 		public static int Range(int min, int max)

@@ -1,4 +1,4 @@
-// Stand-in for Unity's Vector4 (engine not on this machine): four floats, convertible to and from Vector3.
+// Stand-in for Unity's Vector4 (engine not on this machine): four floats, convertible from Vector3.
 using System.Globalization;
 
 namespace UnityEngine
@@ -12,10 +12,8 @@ namespace UnityEngine
 		public float w;
 
 		public Vector4(float x, float y, float z, float w) { this.x = x; this.y = y; this.z = z; this.w = w; }
-		public Vector4(float x, float y, float z) { this.x = x; this.y = y; this.z = z; w = 0f; }
 
 		public static implicit operator Vector4(Vector3 v) { return new Vector4(v.x, v.y, v.z, 0f); }
-		public static implicit operator Vector3(Vector4 v) { return new Vector3(v.x, v.y, v.z); }
 
 		public static bool operator ==(Vector4 a, Vector4 b)
 		{

@@ -36,9 +36,6 @@ namespace UnityEngine
 		/// The state of that name, or null.
 		public AnimationState this[string name] { get { return states.Find(s => s.name == name); } }
 
-		/// True while any state plays.
-		public bool isPlaying { get { return states.Exists(s => s.enabled); } }
-
 		/// Adds (or replaces) the state of that name for the clip.
 		public void AddClip(AnimationClip clip, string newName)
 		{

@@ -14,24 +14,18 @@ namespace UnityEngine
 		public AudioClip clip { get; set; }
 		/// Volume, 0..1.
 		public float volume { get; set; } = 1f;
-		/// Whether Play repeats the clip.
-		public bool loop { get; set; }
 		/// How the sound fades with distance.
 		public AudioRolloffMode rolloffMode { get; set; } = AudioRolloffMode.Logarithmic;
 		/// Distance within which the sound is at full volume.
 		public float minDistance { get; set; } = 1f;
 		/// True from Play (with a clip set) until Stop; a stand-in clip has no length, so it does not end by itself.
 		public bool isPlaying { get; private set; }
-		/// The clip of the last PlayOneShot (stand-in record; one-shots do not change isPlaying).
-		public AudioClip lastOneShot { get; private set; }
 
 		/// Starts the clip; as Unity, nothing plays without a clip.
 		public void Play() { isPlaying = clip != null; }
 		/// Stops playing.
 		public void Stop() { isPlaying = false; }
-		/// Plays a clip once over whatever plays.
-		public void PlayOneShot(AudioClip clip) { PlayOneShot(clip, 1f); }
-		/// Plays a clip once at a volume scale.
-		public void PlayOneShot(AudioClip clip, float volumeScale) { if (clip != null) lastOneShot = clip; }
+		/// Plays a clip once over whatever plays; a one-shot leaves isPlaying as it is, so nothing is kept.
+		public void PlayOneShot(AudioClip clip) { }
 	}
 }

@@ -26,7 +26,5 @@ namespace UnityEngine
 		public static void DeleteKey(string key) { values.Remove(key); }
 		/// Removes every key.
 		public static void DeleteAll() { values.Clear(); }
-		/// Writes to disk in Unity; here the prefs live in memory only, so there is nothing to write.
-		public static void Save() { }
 	}
 }

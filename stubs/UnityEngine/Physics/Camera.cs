@@ -8,8 +8,6 @@ namespace UnityEngine
 		public float fieldOfView = 60f;
 		/// Distance of the near plane (rays start on it).
 		public float nearClipPlane = 0.3f;
-		/// Distance of the far plane (kept only).
-		public float farClipPlane = 1000f;
 		/// Screen width in pixels (a portrait phone; the host may set it).
 		public int pixelWidth = 480;
 		/// Screen height in pixels.

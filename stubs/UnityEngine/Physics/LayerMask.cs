@@ -23,13 +23,6 @@ namespace UnityEngine
 			return -1;
 		}
 
-		/// The name of a layer index, or "" when it has none.
-		public static string LayerToName(int layer)
-		{
-			if (layer < 0 || layer >= 32) return "";
-			return Names[layer] ?? "";
-		}
-
 		/// The 32 layer names: Unity's built-ins plus "<index> <name>" lines of the shipped TagManager.txt.
 		static string[] Names
 		{

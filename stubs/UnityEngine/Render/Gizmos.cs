@@ -6,14 +6,13 @@ namespace UnityEngine
 	/// Editor drawing helpers; each draw is kept in `drawn`.
 	public static class Gizmos
 	{
-		/// One recorded drawing: its kind ("WireSphere", "Sphere", "Line"), centre (a line's start), radius, colour and a line's end.
+		/// One recorded drawing: its kind ("WireSphere"), centre, radius and colour.
 		public struct Drawing
 		{
 			public string kind;
 			public Vector3 center;
 			public float radius;
 			public Color color;
-			public Vector3 end;
 		}
 
 		/// Everything drawn since the last Reset, in order.
@@ -23,15 +22,11 @@ namespace UnityEngine
 		public static Color color { get; set; } = Color.white;
 
 		/// Records a wire sphere.
-		public static void DrawWireSphere(Vector3 center, float radius) { Add("WireSphere", center, radius, center); }
-		/// Records a solid sphere.
-		public static void DrawSphere(Vector3 center, float radius) { Add("Sphere", center, radius, center); }
-		/// Records a line.
-		public static void DrawLine(Vector3 from, Vector3 to) { Add("Line", from, 0f, to); }
+		public static void DrawWireSphere(Vector3 center, float radius) { Add("WireSphere", center, radius); }
 
-		static void Add(string kind, Vector3 center, float radius, Vector3 end)
+		static void Add(string kind, Vector3 center, float radius)
 		{
-			drawn.Add(new Drawing { kind = kind, center = center, radius = radius, color = color, end = end });
+			drawn.Add(new Drawing { kind = kind, center = center, radius = radius, color = color });
 		}
 
 		/// Forgets the drawings and sets the colour back to white (Host.Reset).

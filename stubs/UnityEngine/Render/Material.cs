@@ -34,8 +34,6 @@ namespace UnityEngine
 
 		/// The shader the material uses.
 		public Shader shader { get { return shaderField; } set { shaderField = value; } }
-		/// The "_Color" property.
-		public Color color { get { return GetColor("_Color"); } set { SetColor("_Color", value); } }
 		/// The "_MainTex" property.
 		public Texture mainTexture { get { return GetTexture("_MainTex"); } set { SetTexture("_MainTex", value); } }
 

@@ -10,9 +10,6 @@ namespace UnityEngine
 		/// True when sharedField is this renderer's own instance; not copied, so a copy makes its own again.
 		[NonSerialized] bool ownInstance;
 
-		/// Whether the renderer draws.
-		public bool enabled { get; set; } = true;
-
 		/// The material as assigned, possibly shared with other renderers.
 		public Material sharedMaterial
 		{
