@@ -1,11 +1,8 @@
-using System.Linq;
 using UnityEngine;
 using Xunit;
 
 public class EnemyTests
 {
-	static int Named(string name) { return Object.FindObjectsOfType<Transform>().Count(t => t.name == name); }
-
 	static T[] Await<T>(float seconds) where T : Object
 	{
 		T[] found = new T[0];
@@ -35,7 +32,7 @@ public class EnemyTests
 		// the fixed seed of Host.Reset picks the explosion over the falling wreck
 		Assert.False(plane);
 		Assert.Equal(1, s.EndLevel.deadEnemyCnt);
-		Assert.Equal(1, Named("Coin(Clone)"));
+		Assert.Equal(1, WeaponTests.Named("Coin(Clone)"));
 	}
 
 	[Theory]
@@ -123,7 +120,7 @@ public class EnemyTests
 		Host.Step();
 		Assert.False(s.Turret);
 		Assert.Equal(1, s.EndLevel.deadEnemyCnt);
-		Assert.Equal(1, Named("Coin(Clone)"));
+		Assert.Equal(1, WeaponTests.Named("Coin(Clone)"));
 	}
 
 	[Fact]
@@ -138,7 +135,7 @@ public class EnemyTests
 			Host.Step();
 		float d = Vector3.Distance(shell.transform.position, PlayerScript.getPosition);
 		Assert.Equal(100 - 10 * (1 - d / 5), PlayerScript.instance.Health, 3);
-		Assert.Equal(1, Named("Explosion(Clone)"));
+		Assert.Equal(1, WeaponTests.Named("Explosion(Clone)"));
 	}
 
 	[Fact]
@@ -196,13 +193,13 @@ public class EnemyTests
 		Assert.NotNull(wagons[0].GetComponent<Rigidbody>());
 		Assert.Equal(Color.black, wagons[0].transform.GetChild(0).renderer.material.GetColor("_Color"));
 		Assert.Equal(0.1f / 400, anim["Run"].speed);
-		Assert.Equal(1, Named("Coin(Clone)"));
+		Assert.Equal(1, WeaponTests.Named("Coin(Clone)"));
 		// explosions 0.05 s apart by index: Wagon0 is 1, Wagon1 is 3
-		Assert.Equal(0, Named("Explosion(Clone)"));
+		Assert.Equal(0, WeaponTests.Named("Explosion(Clone)"));
 		Host.Run(0.1f);
-		Assert.Equal(1, Named("Explosion(Clone)"));
+		Assert.Equal(1, WeaponTests.Named("Explosion(Clone)"));
 		Host.Run(0.1f);
-		Assert.Equal(2, Named("Explosion(Clone)"));
+		Assert.Equal(2, WeaponTests.Named("Explosion(Clone)"));
 		Host.Run(4);
 		Assert.False(train);
 	}

@@ -8,7 +8,8 @@ public class LevelTests
 {
 	static AIPlane[] Planes(LevelScene s) { return s.Level.GetComponentsInChildren<AIPlane>(); }
 
-	static string Log(Action play)
+	// What the game logs while play runs.
+	internal static string Log(Action play)
 	{
 		TextWriter old = Console.Out;
 		StringWriter w = new StringWriter();

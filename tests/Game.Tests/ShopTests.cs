@@ -274,23 +274,22 @@ public class ShopTests
 	{
 		PlayerSkills shop = Level(0, Skill("SuperSpeed", 2, K.superSkill), Skill("SuperShield", 3, K.superSkill));
 		Host.Run(0.1f);
-		StringWriter log = new StringWriter();
-		TextWriter old = Console.Out;
-		Console.SetOut(log);
-		try
+		string log = LevelTests.Log(() =>
 		{
 			shop.gameObject.SendMessage("CheckSuperSkills", shop.GunSkills[1]);
 			// A count of 6 is the cap: no purchase is asked for.
 			PlayerPrefs.SetInt("SuperShield", 6);
 			shop.gameObject.SendMessage("CheckSuperSkills", shop.GunSkills[2]);
-			Assert.DoesNotContain("super_shied", log.ToString());
+		});
+		Assert.DoesNotContain("super_shied", log);
+		log += LevelTests.Log(() =>
+		{
 			PlayerPrefs.SetInt("SuperShield", 5);
 			shop.gameObject.SendMessage("CheckSuperSkills", shop.GunSkills[2]);
 			shop.updatePlayerParams();
-		}
-		finally { Console.SetOut(old); }
-		Assert.Contains("'super_speed' refused", log.ToString());
-		Assert.Contains("'super_shied' refused", log.ToString());
+		});
+		Assert.Contains("'super_speed' refused", log);
+		Assert.Contains("'super_shied' refused", log);
 		Assert.Equal(0, PlayerPrefs.GetInt("SuperSpeed"));
 		Assert.Equal(1f, UnityEngine.Object.FindObjectOfType<PlayerMoveController>().speedFactor);
 		Assert.Equal(5, PlayerPrefs.GetInt("SuperShield"));

@@ -1,4 +1,3 @@
-using System.IO;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -223,28 +222,22 @@ public class WeaponTests
 		p.HelpPlanesCooldown = 0.2f;
 		p.HelpPlanesSpeed = 1;
 		p.EnableHelpPlanes();
-		StringWriter log = new StringWriter();
-		TextWriter old = System.Console.Out;
-		System.Console.SetOut(log);
-		try
+		BulletPlayer[] shots = null;
+		string log = LevelTests.Log(() =>
 		{
 			Host.Run(0.3f);
-			BulletPlayer[] shots = Object.FindObjectsOfType<BulletPlayer>();
+			shots = Object.FindObjectsOfType<BulletPlayer>();
 			Assert.Equal(2, shots.Length);
 			Assert.All(shots, b => Assert.Equal(7, b.Damage));
 			// Both pooled bullets are in flight: the next volley is dropped, nothing fails.
 			Assert.Null(BulletsManager.GetFreeBullet("PlayerBullet"));
 			Host.Run(0.5f);
 			Assert.Equal(2, Object.FindObjectsOfType<BulletPlayer>().Length);
-			Assert.DoesNotContain("ERROR", log.ToString());
-			shots[1].gameObject.SetActive(false);
-			Assert.Same(shots[1], BulletsManager.GetFreeBullet("PlayerBullet"));
-			Assert.Null(BulletsManager.GetFreeBullet("NoSuchBullet"));
-			Assert.Contains("No bullet prefab registered: NoSuchBullet", log.ToString());
-		}
-		finally
-		{
-			System.Console.SetOut(old);
-		}
+		});
+		Assert.DoesNotContain("ERROR", log);
+		shots[1].gameObject.SetActive(false);
+		Assert.Same(shots[1], BulletsManager.GetFreeBullet("PlayerBullet"));
+		log = LevelTests.Log(() => Assert.Null(BulletsManager.GetFreeBullet("NoSuchBullet")));
+		Assert.Contains("No bullet prefab registered: NoSuchBullet", log);
 	}
 }
