@@ -84,10 +84,8 @@ public class AIFau2 : MonoBehaviour
                 if(enableAI)
                 {
                     Vector3 _dir = PlayerScript.getPosition - transform.position; //get the position of the player
-                    // Steers from the rotation between its own position direction and the player
-                    // direction, not from its forward vector. The fixed time step is used although
-                    // this runs in Update.
-                    transform.rotation = Quaternion.Slerp(transform.rotation, Quaternion.FromToRotation(transform.position.normalized, _dir.normalized), Time.fixedDeltaTime * rotSpeed);
+                    // The fixed time step is used although this runs in Update.
+                    transform.rotation = Quaternion.Slerp(transform.rotation, Quaternion.LookRotation(_dir), Time.fixedDeltaTime * rotSpeed);
                     speed = defSpeed;
                 }
                 

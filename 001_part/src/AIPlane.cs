@@ -273,9 +273,8 @@ public class AIPlane : MonoBehaviour
     
 	void FixedUpdate()
     {
-        // Strict "< 0": a wreck whose health is exactly 0 gets no drag or spin. Drag acts at a
-        // point below the body, which tips the nose as the wreck falls.
-        if(Health < 0 && destroyed) 
+        // Drag acts at a point below the body, which tips the nose as the wreck falls.
+        if(Health <= 0 && destroyed) 
         {
             //---эмуляция аэродинамических сил
             rigidbody.AddForceAtPosition(rigidbody.velocity * -0.1f, transform.TransformPoint(0, -10, 0));

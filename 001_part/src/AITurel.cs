@@ -139,7 +139,7 @@ public class AITurel : MonoBehaviour
 	{
 		if (Health>0){
 			if (shootEnable){
-				Vector3 direc = (Turret.transform.position - PlayerScript.getPosition);
+				Vector3 direc = (PlayerScript.getPosition - Turret.transform.position);
                 // This angle limits the yaw step, so the turret slows down as it lines up on the
                 // player instead of overshooting.
                 float angle = Mathf.Abs(90.0f - Vector3.Angle(direc, Turret.transform.right));
@@ -154,7 +154,7 @@ public class AITurel : MonoBehaviour
 					Turret.localEulerAngles.z);
 	
 				// GUN TILT ANGLE CHANGE
-				direc = (tiltableGun.position - PlayerScript.getPosition);
+				direc = (PlayerScript.getPosition - tiltableGun.position);
 				angle = Mathf.Abs(90.0f - Vector3.Angle(direc, tiltableGun.up));
 				
 				

@@ -40,8 +40,6 @@ public class PlayerShield : MonoBehaviour
                 superShield = false;
                 // destroy the superShield power
                 this.disable();
-                // Stopping by name only halts coroutines started with the string overload;
-                // EnableShield starts DisableShield by reference.
                 StopCoroutine("DisableShield");
             }
         }
@@ -50,9 +48,9 @@ public class PlayerShield : MonoBehaviour
     public void EnableShield(){				
 		superShield = false;	
 		setRespawnFlag = false;
-		// Each call starts a new timer without cancelling older ones, so an earlier timer can
-		// switch the shield off before the latest lifeTime has run out.
-		this.StartCoroutine(DisableShield());
+		// A new timer replaces the older one, so the shield lasts lifeTime from the latest call.
+		StopCoroutine("DisableShield");
+		this.StartCoroutine("DisableShield");
         this.enable();
         
     }

@@ -826,12 +826,13 @@ public class PlayerSkills : MonoBehaviour {
         PlayerPrefs.SetInt("SuperShoot", 1);
         PlayerPrefs.SetInt("SuperShoot_GunSkillActive", 1);
 		PlayerPrefs.SetInt("SuperShoot_avariable", 1);
+		this.cleanSelectSkill();
 		for(int i=0; i < GunSkills.Count; i ++)
 		{
 			if("SuperShoot" == GunSkills[i].name)
 			{
-				// Marks SuperShoot as selected without calling cleanSelectSkill, so setActiveGun
-				// activates it and turns off the other guns.
+				// Only SuperShoot stays selected, so setActiveGun activates it and turns off the
+				// other guns.
 				GunSkills[i].Selected = true;
 			}
 		}

@@ -32,6 +32,7 @@ public class Rocket : BulletBase
 	{
 		base.Launch(launchPos, launchRot);
 		// The timeout ends the rocket even if it never leaves the screen or hits anything.
+		CancelInvoke("Kill");
 		Invoke("Kill", timeOut);
 	}
 

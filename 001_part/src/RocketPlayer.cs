@@ -57,9 +57,7 @@ public class RocketPlayer : MonoBehaviour {
 		Ray fromCamera = Camera.main.ScreenPointToRay(posOnScreen);
 		Ray fromRocket = new Ray(transform.position, fromCamera.direction);
 		RaycastHit hit;
-		// This argument is a layer index, not a bit mask, so the first ray filters by that number
-		// treated as a mask.
-		if (Physics.Raycast (fromRocket, out hit, 1000, LayerMask.NameToLayer ("Bullet"))
+		if (Physics.Raycast (fromRocket, out hit, 1000, 1 << LayerMask.NameToLayer ("Bullet"))
 			|| Physics.Raycast (fromCamera, out hit, 1000) ) {
 			
 			if(hit.transform.CompareTag ("Enemy"))

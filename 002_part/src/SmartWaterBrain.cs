@@ -177,13 +177,13 @@ public class SmartWaterBrain : MonoBehaviour {
 		bool get1 = true;
 
 
-		// The arrays are one longer than the path list. The loops below stop at Length-2, so with
-		// 17 paths, slots 16 and 17 stay null.
+		// The arrays are one longer than the path list. The loops below load every path, so only
+		// the last slot stays null.
 		storedmaterialwater = new Material[pathmaterial.Length+1];
 		storedmaterialunder = new Material[pathmaterial.Length+1];	
 		
 		int n4= 0;
-		for(n4=0;n4 < (pathmaterial.Length-1);n4++){
+		for(n4=0;n4 < pathmaterial.Length;n4++){
 
 			storedmaterialwater[n4] = (Material)Resources.Load(pathmaterial[n4], typeof(Material));
 
@@ -191,7 +191,7 @@ public class SmartWaterBrain : MonoBehaviour {
 		}
 
 		int n5= 0;
-		for(n5=0;n5 < (pathsu.Length-1);n5++){
+		for(n5=0;n5 < pathsu.Length;n5++){
 			
 			storedmaterialunder[n5] = (Material)Resources.Load(pathsu[n5], typeof(Material));
 			

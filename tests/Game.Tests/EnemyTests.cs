@@ -67,12 +67,15 @@ public class EnemyTests
 		int seed = 0;
 		do { Random.seed = ++seed; } while (Random.Range(0, 100) <= 70);
 		Random.seed = seed;
-		plane.applyDamage(100);
+		// shot down to exactly 0, it spins as it falls
+		plane.applyDamage(plane.Health);
 		Host.Step();
 		Assert.True(plane);
 		Assert.Equal(LayerMask.NameToLayer("EnemyDestroy"), go.layer);
 		Assert.Equal(Color.black, go.transform.Find("Body").GetChild(0).renderer.material.GetColor("_Color"));
 		Transform fire = plane.DeadFireContainer[0].GetChild(0);
+		Host.Run(0.2f);
+		Assert.True(Vector3.Angle(Vector3.up, go.transform.up) > 10);
 		float y = 40;
 		for (int i = 0; i < 150 && plane; i++, Host.Step())
 			y = go.transform.position.y;
@@ -109,8 +112,8 @@ public class EnemyTests
 		Host.Run(8.9f);
 		Vector3 aim = PlayerScript.getPosition - s.Turret.Turret.position;
 		aim.y = 0;
-		// the yaw steers forward along turret - player, so the back of the turntable lines up on the player
-		Assert.True(Vector3.Angle(-s.Turret.Turret.forward, aim) < 2);
+		Assert.True(Vector3.Angle(s.Turret.Turret.forward, aim) < 2);
+		Assert.True(Vector3.Angle(s.Turret.tiltableGun.forward, PlayerScript.getPosition - s.Turret.tiltableGun.position) < 2);
 		Assert.NotEmpty(Await<Bullet>(1));
 		s.Turret.SendMessage("TakeDamage", 1f);
 		Assert.Equal("Mobile/Vertex Colored", s.Turret.turretRenderers[0].material.shader.name);

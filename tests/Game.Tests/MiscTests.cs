@@ -25,7 +25,7 @@ public class MiscTests
 		PlayerPrefs.SetFloat("musicLevel", 1f);
 		Host.LoadLevel(1, "Menu2");
 		GameObject second = Music(2);
-		Host.Step();
+		Assert.DoesNotContain("ERROR", LevelTests.Log(Host.Step));
 		Assert.True(second == null);
 		Assert.Single(Object.FindObjectsOfType<MainMenuMusic>());
 		Assert.True(music.isPlaying);
@@ -117,9 +117,15 @@ public class MiscTests
 			Assert.Same(water.mainwater[2], mat.GetTexture("_MainTex1"));
 			Assert.Equal(2f, mat.GetFloat("_FoamStrenght"), 4);
 			Assert.Equal(0.3f, mat.GetFloat("_SunSpread"), 4);
+			// the last path of each list has a material too
+			water.watertype = 14;
 			SmartWaterBrain.statusunderwater = true;
 			Host.Step();
 			Assert.Equal("SmartwaterUnderGL2", renderer.sharedMaterial.name);
+			water.watertype = 16;
+			SmartWaterBrain.statusunderwater = false;
+			Host.Step();
+			Assert.Equal("SmartWaterPlanePro7", renderer.sharedMaterial.name);
 		}
 		finally { SmartWaterBrain.statusunderwater = false; }
 	}

@@ -24,6 +24,11 @@ public class PlayerTests
 		Assert.False(shield.IsEnabled);
 		Host.Run(2);
 		Assert.True(shield.IsEnabled);
+		// enabled again, it lasts lifeTime from then on
+		Host.Run(0.5f);
+		shield.EnableShield();
+		Host.Run(0.7f);
+		Assert.True(shield.IsEnabled);
 	}
 
 	[Fact]

@@ -256,7 +256,7 @@ public class ShopTests
 	[Fact]
 	public void BuySuperShootGrantsTheSuperGun()
 	{
-		PlayerSkills shop = Level(0, Skill("SuperShoot", 2, K.superSkill));
+		PlayerSkills shop = Level(1000, Skill("SuperShoot", 2, K.superSkill));
 		Host.Run(1);
 		PlayerScript player = PlayerScript.instance;
 		Assert.Equal(T.GUN_2_SHOT, player.currentTUREL);
@@ -267,6 +267,9 @@ public class ShopTests
 		Assert.Equal(1, PlayerPrefs.GetInt("SuperShoot"));
 		Assert.Equal(T.GUN_1_SHOT, player.currentTUREL);
 		Assert.Equal(new[] { 20f }, BulletDamages());
+		// the next Buy charges the super gun alone
+		shop.addLevelSubSkill();
+		Assert.Equal(800, player.playerMoney);
 	}
 
 	[Fact]

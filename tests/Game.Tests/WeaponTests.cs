@@ -93,8 +93,21 @@ public class WeaponTests
 		Assert.Equal(65, PlayerScript.instance.Health);
 		Assert.False(hit.gameObject.activeSelf);
 		Assert.True(slow.gameObject.activeSelf);
+		// launched again, a pooled rocket keeps its whole timeOut
+		hit.speed = 1;
+		hit.Launch(PlayerScript.getPosition + new Vector3(-10, 0, 0), Quaternion.LookRotation(-Vector3.right), Vector3.zero);
 		Host.Run(2.1f);
 		Assert.False(slow.gameObject.activeSelf);
+		Assert.True(hit.gameObject.activeSelf);
+		// the V-2 homes in on the player from afar
+		GameObject v2 = LevelScene.Make("Fau2", null, PlayerScript.getPosition + new Vector3(60, 0, 0));
+		AIFau2 fau = v2.AddComponent<AIFau2>();
+		fau.explosion = s.Explosion;
+		fau.speed = 40;
+		fau.Damage = 100;
+		v2.SetActive(true);
+		Host.Run(3.1f);
+		Assert.True(PlayerScript.instance.Health < 65);
 	}
 
 	[Theory]
@@ -143,6 +156,10 @@ public class WeaponTests
 		LevelScene s = Quiet(gun: false);
 		s.Flak.transform.position = new Vector3(0, 0, 45);
 		s.Turret.transform.position = new Vector3(15, 0, 15);
+		// terrain on the Default layer below the enemies does not hide them from the rockets
+		GameObject ground = LevelScene.Make("Ground", null, new Vector3(0, -1010, 30), "LevelTerrain");
+		LevelScene.AddSphere<Collider>(ground, 1000);
+		ground.SetActive(true);
 		GameObject prefab = LevelScene.MakePrefab("PlayerRocket");
 		prefab.AddComponent<RocketPlayer>();
 		LevelScene.AddBody(prefab, false);

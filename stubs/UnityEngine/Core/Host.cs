@@ -25,7 +25,7 @@ namespace UnityEngine
 		/// A pending Invoke.
 		internal sealed class Invocation { public MonoBehaviour owner; public string method; public double due; public bool done; }
 
-		/// One frame: Starts, physics, FixedUpdate, Update, coroutines and invokes, LateUpdate, destroys; then Time.time advances 0.02.
+		/// One frame: destroys asked for since the last frame, Starts, physics, FixedUpdate, Update, coroutines and invokes, LateUpdate, destroys; then Time.time advances 0.02.
 		public static void Step()
 		{
 			Time.deltaTime = Time.fixedDeltaTime = (float)FrameSeconds;
@@ -34,6 +34,7 @@ namespace UnityEngine
 			inStep = true;
 			try
 			{
+				RunDestroys();
 				foreach (MonoBehaviour b in behaviours.ToArray()) if (b.runnable) b.EnsureStarted();
 				Physics.Simulate();
 				Phase(0);

@@ -69,5 +69,7 @@ namespace UnityEngine
 
 		/// Calls the method with that name (any access level, no parameter) after time seconds.
 		public void Invoke(string methodName, float time) { Host.invokes.Add(new Host.Invocation { owner = this, method = methodName, due = Host.now + time }); }
+		/// Cancels the pending Invokes of that method on this behaviour.
+		public void CancelInvoke(string methodName) { foreach (Host.Invocation i in Host.invokes) if (i.owner == this && i.method == methodName) i.done = true; }
 	}
 }
