@@ -84,13 +84,12 @@ public class AIFau2 : MonoBehaviour
                 if(enableAI)
                 {
                     Vector3 _dir = PlayerScript.getPosition - transform.position; //get the position of the player
-                    // The fixed time step is used although this runs in Update.
-                    transform.rotation = Quaternion.Slerp(transform.rotation, Quaternion.LookRotation(_dir), Time.fixedDeltaTime * rotSpeed);
+                    transform.rotation = Quaternion.Slerp(transform.rotation, Quaternion.LookRotation(_dir), Time.deltaTime * rotSpeed);
                     speed = defSpeed;
                 }
                 
                 //Translate and set damage for enemy
-                transform.Translate((speed) * Vector3.forward * Time.fixedDeltaTime);
+                transform.Translate((speed) * Vector3.forward * Time.deltaTime);
             }
             
             // Also checked before launch, so a player already within 5 units triggers the blast.
@@ -151,7 +150,7 @@ public class AIFau2 : MonoBehaviour
         if (monetObj)
         {
             int seed = Random.Range(0, 100);
-            if(seed <= monetChance)
+            if(seed < monetChance)
             {
                 for (int i = 0; i < monetCount; i++)
                 {

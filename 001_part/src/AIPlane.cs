@@ -300,8 +300,12 @@ public class AIPlane : MonoBehaviour
         }
     }
 
+    bool exploded;
     void PlayExplosion()
     {
+        if(exploded)
+            return;
+        exploded = true;
         if(_fires != null)
         {
             for (int i = 0; i < _fires.Length; i++)
@@ -311,7 +315,7 @@ public class AIPlane : MonoBehaviour
             }
         }
         popup.deadEnemyCnt++;
-        GameObject explosion1 = Instantiate(ExplosionEffect, transform.position + new Vector3(0,1.6f,0), transform.rotation) as GameObject;
+        GameObject explosion1 = (Instantiate(ExplosionEffect, transform.position + new Vector3(0,1.6f,0), transform.rotation) as Transform).gameObject;
         Destroy (explosion1, 3);
         Destroy (gameObject);
     }
@@ -371,7 +375,7 @@ public class AIPlane : MonoBehaviour
             
             // If the pool has no free bullet the shot is dropped, but the cooldown is still set.
             if(ObjB != null)
-                ObjB.Launch(transform.position, transform.rotation, AddForce, bulletDamage);
+                ObjB.Launch(transform.position + transform.right * Offset, transform.rotation, AddForce, bulletDamage);
             
             shotCooldown      = ShotCoolDown;
         }
@@ -382,9 +386,8 @@ public class AIPlane : MonoBehaviour
         if (monetObj)
         {
             int seed = Random.Range(0, 100);
-            // "<=" means a chance of 0 still drops coins 1% of the time, and 99 or more always
-            // drops.
-            if(seed <= monetChance)
+            // A chance of 0 never drops coins, and 100 or more always drops.
+            if(seed < monetChance)
             {
                 for (int i = 0; i < monetCount; i++)
                 {

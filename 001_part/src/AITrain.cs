@@ -114,9 +114,8 @@ public class AITrain : MonoBehaviour
 	void addCoin(){
 		if(monetObj){
 			int randID=UnityEngine.Random.Range(0,100);
-			// Range(0,100) yields 0 to 99, so with <= a chance of N gives N+1 percent; at 0 there
-			// is still a 1 in 100 drop.
-			if (randID<=monetChance){
+			// Range(0,100) yields 0 to 99, so a chance of N gives N percent.
+			if (randID<monetChance){
 				for (int i=0;i<monetCount;i++){
 					// Integer Range gives offsets from -4 to 3, so coins scatter unevenly around
 					// the train.

@@ -29,9 +29,9 @@ public class AITrainWagon : MonoBehaviour
 
 	private void Update()
 	{
-		// This is checked every frame while health stays below zero, so DestroyTrain relies on its
-		// own guard.
-		if (Health < 0 && rootObject)
+		// This is checked every frame while health stays at or below zero, so DestroyTrain relies
+		// on its own guard.
+		if (Health <= 0 && rootObject)
 		{
 			rootObject.DestroyTrain();
 		}       	

@@ -146,7 +146,7 @@ public class AITurel : MonoBehaviour
 				
 				Turret.transform.localEulerAngles = new Vector3(
 					Turret.localEulerAngles.x,
-				    Turret.localEulerAngles.y + Mathf.Clamp(rotationSpeed * Time.fixedDeltaTime * Mathf.Sign (Vector3.Dot (
+				    Turret.localEulerAngles.y + Mathf.Clamp(rotationSpeed * Time.deltaTime * Mathf.Sign (Vector3.Dot (
 						Vector3.Cross(Turret.transform.forward, direc),
 						Turret.up)
 					), -angle, angle),
@@ -159,7 +159,7 @@ public class AITurel : MonoBehaviour
 				
 				
 				tiltableGun.localEulerAngles =new Vector3(
-					tiltableGun.localRotation.eulerAngles.x + Mathf.Clamp(tiltSpeed * Time.fixedDeltaTime * Mathf.Sign (Vector3.Dot (
+					tiltableGun.localRotation.eulerAngles.x + Mathf.Clamp(tiltSpeed * Time.deltaTime * Mathf.Sign (Vector3.Dot (
 						Vector3.Cross(tiltableGun.transform.forward, direc),
 						
 						tiltableGun.right)
@@ -240,6 +240,7 @@ public class AITurel : MonoBehaviour
 		// the hit flash.
 		for (int renderID=0; renderID<turretRenderers.Length; renderID++){
 			oldTextureTurret=turretRenderers[renderID].material.mainTexture;
+			Destroy(turretRenderers[renderID].material);
 			turretRenderers[renderID].material = new Material(Shader.Find("Mobile/Vertex Colored"));
 			turretRenderers[renderID].material.mainTexture=oldTextureTurret;
 		}
@@ -247,14 +248,15 @@ public class AITurel : MonoBehaviour
 		StartCoroutine(setDefaultTextures());
 	}
 	/// <summary>
-	/// After 0.1 s the diffuse material comes back; each hit creates two new materials for every
-	/// renderer.
+	/// After 0.1 s the diffuse material comes back; each hit replaces and destroys two materials
+	/// for every renderer.
 	/// </summary>
 	IEnumerator setDefaultTextures(){
 		yield return new WaitForSeconds(0.1f);
 		
 		for (int i=0; i<turretRenderers.Length; i++){
 			Texture oldTextureTurret=turretRenderers[i].material.mainTexture;
+			Destroy(turretRenderers[i].material);
 			turretRenderers[i].material = new Material(Shader.Find("Mobile/Diffuse"));
 			turretRenderers[i].material.mainTexture=oldTextureTurret;
 		}
@@ -284,7 +286,7 @@ public class AITurel : MonoBehaviour
 	void addCoin(){
 		if(monetObj){
 			int randID=UnityEngine.Random.Range(0,100);
-			if (randID<=monetChance){
+			if (randID<monetChance){
 				for (int i=0;i<monetCount;i++){
 					Vector3 pos = new Vector3(UnityEngine.Random.Range(-4,4),transform.localPosition.y,UnityEngine.Random.Range(-4,4));
 					Instantiate(monetObj, transform.TransformPoint(pos), Quaternion.identity);

@@ -158,6 +158,7 @@ public class AIZenitTurel : MonoBehaviour
 		if(Turret.renderer)
 		{
 			oldTextureTurret = Turret.renderer.material.mainTexture;
+			Destroy(Turret.renderer.material);
 			Turret.renderer.material = new Material(Shader.Find("Mobile/Vertex Colored"));
 			Turret.renderer.material.mainTexture = oldTextureTurret;
 		}
@@ -165,6 +166,7 @@ public class AIZenitTurel : MonoBehaviour
 		if(tiltableGun.renderer)
 		{
 			tiltableGunTexture = tiltableGun.renderer.material.mainTexture;
+			Destroy(tiltableGun.renderer.material);
 			tiltableGun.renderer.material = new Material(Shader.Find("Mobile/Vertex Colored"));
 			tiltableGun.renderer.material.mainTexture = tiltableGunTexture;
 		}
@@ -177,11 +179,13 @@ public class AIZenitTurel : MonoBehaviour
 		yield return new WaitForSeconds(0.1f);
 		if(Turret.renderer)
 		{
+			Destroy(Turret.renderer.material);
 			Turret.renderer.material = new Material(Shader.Find("Mobile/Diffuse"));
 			Turret.renderer.material.mainTexture = oldTextureTurret;
 		}
 		if(tiltableGun.renderer)
 		{
+			Destroy(tiltableGun.renderer.material);
 			tiltableGun.renderer.material = new Material(Shader.Find("Mobile/Diffuse"));
 			tiltableGun.renderer.material.mainTexture = tiltableGunTexture;
 		}
@@ -236,7 +240,7 @@ public class AIZenitTurel : MonoBehaviour
 			// Random.Range with ints excludes 100, so rndVal is 0..99 and a chance of 100 or more
 			// always drops coins.
 			int rndVal = Random.Range(0, 100);
-			if(rndVal <= monetChance)
+			if(rndVal < monetChance)
 			{
 				for(int i = 0; i < monetCount; i++)
 				{

@@ -21,16 +21,20 @@ public class BombPlayer : MonoBehaviour {
     #endregion
 
     private GameObject exposionEffect;
+    private bool exploded;
     void Start() 
     {   
         audio.minDistance = 400;
     }
 	
     /// <summary>
-    /// Terrain, bridge and enemy hits also spawn GroundEff; water hits do not.
+    /// Terrain, bridge and enemy hits also spawn GroundEff; water hits do not. Only the first hit
+    /// explodes the bomb.
     /// </summary>
     void OnTriggerEnter(Collider other)
     {
+        if (exploded)
+            return;
         if (other.tag == "LevelTerrain" || other.tag == "Bridge" || other.tag == "Enemy")
         {
 
@@ -52,6 +56,7 @@ public class BombPlayer : MonoBehaviour {
     /// </summary>
     public void Explosion(bool water) 
     {
+        exploded = true;
 
         if (water)
         {

@@ -35,9 +35,7 @@ public class BulletPlayer : BulletBase {
 	void Update () {
             if (shootEnable)
             {
-                // Uses the fixed step although this runs in Update, so distance per frame does not
-                // follow frame time.
-                transf.Translate(Speed * Vector3.forward * Time.fixedDeltaTime);
+                transf.Translate(Speed * Vector3.forward * Time.deltaTime);
                 // Check
                 checkOnScreen();
                 checkCollision();

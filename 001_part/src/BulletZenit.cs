@@ -101,7 +101,7 @@ public class BulletZenit : BulletBase
 		ContactPoint contact = collision.contacts[0];
 		Quaternion rotation = Quaternion.FromToRotation(Vector3.up, contact.normal);
 		
-		Instantiate(explosion, contact.point, rotation);
+		Destroy(Instantiate(explosion, contact.point, rotation), 5);
 		obj.SetActive(false);
 		PlayerScript.instance.HitPlayer(Damage);
 		obj.SetActive(false);

@@ -130,7 +130,8 @@ public class LevelConroller : MonoBehaviour
         instance = this;
         levelName = Application.loadedLevelName;
 
-        QualitySettings.vSyncCount = 20;
+        QualitySettings.vSyncCount = 0;
+        Application.targetFrameRate = targetFRAMERATE;
 
         _playerSpawner = gameObject.GetComponent<SpawnPlayer>();
         _playerSpawner.typeSpawn = SaveLoadParams.plPlane;

@@ -59,6 +59,7 @@ public class PlayerShield : MonoBehaviour
     {
 		setRespawnFlag = false;
         superShield = true;
+		StopCoroutine("DisableShield");
         this.enable();
     }
 

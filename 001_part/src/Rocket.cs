@@ -39,9 +39,7 @@ public class Rocket : BulletBase
 	void Update()
 	{
 		if (shootEnable) {
-			// Movement uses the fixed step in Update, so its speed per second depends on frame
-			// rate.
-			transform.Translate (speed * Vector3.forward * Time.fixedDeltaTime);
+			transform.Translate (speed * Vector3.forward * Time.deltaTime);
 			checkOnScreen();
 		}
 	}

@@ -159,7 +159,7 @@ public class SmartWaterBrain : MonoBehaviour {
 	/// Every entry is the same underwater material, so the underwater look never changes with
 	/// watertype.
 	/// </summary>
-	string[] pathsu = {"Materials Private/Under/SmartwaterUnderGL2", "Materials Private/Under/SmartwaterUnderGL2","Materials Private/Under/SmartwaterUnderGL2","Materials Private/Under/SmartwaterUnderGL2","Materials Private/Under/SmartwaterUnderGL2","Materials Private/Under/SmartwaterUnderGL2","Materials Private/Under/SmartwaterUnderGL2","Materials Private/Under/SmartwaterUnderGL2","Materials Private/Under/SmartwaterUnderGL2","Materials Private/Under/SmartwaterUnderGL2","Materials Private/Under/SmartwaterUnderGL2","Materials Private/Under/SmartwaterUnderGL2","Materials Private/Under/SmartwaterUnderGL2","Materials Private/Under/SmartwaterUnderGL2","Materials Private/Under/SmartwaterUnderGL2"};
+	string[] pathsu = {"Materials Private/Under/SmartwaterUnderGL2", "Materials Private/Under/SmartwaterUnderGL2","Materials Private/Under/SmartwaterUnderGL2","Materials Private/Under/SmartwaterUnderGL2","Materials Private/Under/SmartwaterUnderGL2","Materials Private/Under/SmartwaterUnderGL2","Materials Private/Under/SmartwaterUnderGL2","Materials Private/Under/SmartwaterUnderGL2","Materials Private/Under/SmartwaterUnderGL2","Materials Private/Under/SmartwaterUnderGL2","Materials Private/Under/SmartwaterUnderGL2","Materials Private/Under/SmartwaterUnderGL2","Materials Private/Under/SmartwaterUnderGL2","Materials Private/Under/SmartwaterUnderGL2","Materials Private/Under/SmartwaterUnderGL2","Materials Private/Under/SmartwaterUnderGL2","Materials Private/Under/SmartwaterUnderGL2"};
 
 
 

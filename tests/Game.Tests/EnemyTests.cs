@@ -60,6 +60,7 @@ public class EnemyTests
 		GameObject go = (GameObject)Object.Instantiate(s.EnemyPlane, new Vector3(0, 40, 20), Quaternion.identity);
 		AIPlane plane = go.GetComponent<AIPlane>();
 		plane.monetObj = null;
+		plane.ExplosionEffect = LevelScene.MakePrefab("Boom").transform;
 		GameObject ground = LevelScene.Make("Ground", null, new Vector3(0, -970, 20), "LevelTerrain");
 		LevelScene.AddSphere<Collider>(ground, 1000);
 		ground.SetActive(true);
@@ -84,8 +85,12 @@ public class EnemyTests
 		Assert.False(plane);
 		Assert.Equal(1, s.EndLevel.deadEnemyCnt);
 		Assert.True(fire && fire.parent == null);
+		Assert.Equal(1, WeaponTests.Named("Boom(Clone)"));
 		Host.Run(1);
 		Assert.False(fire);
+		// the explosion goes after 3 s
+		Host.Run(2);
+		Assert.Equal(0, WeaponTests.Named("Boom(Clone)"));
 	}
 
 	[Fact]

@@ -117,8 +117,8 @@ public class MiscTests
 			Assert.Same(water.mainwater[2], mat.GetTexture("_MainTex1"));
 			Assert.Equal(2f, mat.GetFloat("_FoamStrenght"), 4);
 			Assert.Equal(0.3f, mat.GetFloat("_SunSpread"), 4);
-			// the last path of each list has a material too
-			water.watertype = 14;
+			// the last water type has a material in each list too
+			water.watertype = 16;
 			SmartWaterBrain.statusunderwater = true;
 			Host.Step();
 			Assert.Equal("SmartwaterUnderGL2", renderer.sharedMaterial.name);

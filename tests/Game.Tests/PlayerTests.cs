@@ -38,6 +38,8 @@ public class PlayerTests
 		PlayerScript p = PlayerScript.instance;
 		PlayerShield shield = p.GetComponentInChildren<PlayerShield>();
 		p.SuperShieldCount = 2;
+		// a timed shield's pending timer does not end the super shield
+		shield.EnableShield();
 		p.SuperShield();
 		Host.Run(shield.lifeTime + 1);
 		Assert.True(shield.IsEnabled);

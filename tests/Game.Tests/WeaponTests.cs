@@ -182,6 +182,10 @@ public class WeaponTests
 	{
 		LevelScene s = Quiet(gun: false);
 		s.Turret.transform.position = new Vector3(0, 0, 0);
+		// terrain under the turret: the bomb touches both, and explodes once
+		GameObject ground = LevelScene.Make("Ground", null, Vector3.zero, "LevelTerrain");
+		LevelScene.AddSphere<Collider>(ground, 3);
+		ground.SetActive(true);
 		GameObject prefab = LevelScene.MakePrefab("Bomb");
 		BombPlayer bomb = prefab.AddComponent<BombPlayer>();
 		bomb.ExplosionEffect = s.Explosion;
