@@ -19,9 +19,9 @@ public class AITrainWagon : MonoBehaviour
 			LevelConroller levConroller=LVL.GetComponent<LevelConroller>();
 			// Difficulty 0 scales health down by easyLevel and 2 scales it up by hardLevel; any
 			// other level leaves it unchanged.
-			if(levConroller.currentDifficultyLevel==0){
+			if(levConroller.currentDifficultyLevel==(int)LevelConroller.difficulty.EASY){
 				Health=Health-(Health*levConroller.easyLevel);
-			}else if (levConroller.currentDifficultyLevel==2){
+			}else if (levConroller.currentDifficultyLevel==(int)LevelConroller.difficulty.HARD){
 				Health=Health+(Health*levConroller.hardLevel);
 			}
 		}

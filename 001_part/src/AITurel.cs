@@ -126,9 +126,9 @@ public class AITurel : MonoBehaviour
 		GameObject LVL = GameObject.Find("LevelConroller");
 		if (LVL) {
 			LevelConroller levConroller=LVL.GetComponent<LevelConroller>();
-			if(levConroller.currentDifficultyLevel==0){
+			if(levConroller.currentDifficultyLevel==(int)LevelConroller.difficulty.EASY){
 				Health=Health-(Health*levConroller.easyLevel);
-			}else if (levConroller.currentDifficultyLevel==2){
+			}else if (levConroller.currentDifficultyLevel==(int)LevelConroller.difficulty.HARD){
 				Health=Health+(Health*levConroller.hardLevel);
 			}
 			monetChance=LVL.GetComponent<LevelConroller>().veniclesChancePer;

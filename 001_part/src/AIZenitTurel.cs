@@ -64,11 +64,11 @@ public class AIZenitTurel : MonoBehaviour
 		
 		// Difficulty 0 cuts health by the easyLevel fraction and 2 raises it by hardLevel; e.g.
 		// 1.0 health with easyLevel 0.3 gives 0.7. Any other level leaves it unchanged.
-		if(LevelConroller.instance.currentDifficultyLevel == 0)
+		if(LevelConroller.instance.currentDifficultyLevel == (int)LevelConroller.difficulty.EASY)
 		{
 			Health = Health - Health*LevelConroller.instance.easyLevel;
 		}
-		else if(LevelConroller.instance.currentDifficultyLevel == 2)
+		else if(LevelConroller.instance.currentDifficultyLevel == (int)LevelConroller.difficulty.HARD)
 		{
 			Health = Health + Health*LevelConroller.instance.hardLevel;
 		}

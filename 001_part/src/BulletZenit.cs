@@ -35,11 +35,11 @@ public class BulletZenit : BulletBase
 
 	void Start() 
 	{
-		if(SaveLoadParams.plDiff == 0)
+		if(SaveLoadParams.plDiff == (int)LevelConroller.difficulty.EASY)
 		{
 			Damage = Damage - Damage*easyLevel;
 		}
-		else if(SaveLoadParams.plDiff == 2)
+		else if(SaveLoadParams.plDiff == (int)LevelConroller.difficulty.HARD)
 		{
 			Damage = Damage + Damage*hardLevel;
 		}

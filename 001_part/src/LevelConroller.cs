@@ -316,9 +316,9 @@ public class LevelConroller : MonoBehaviour
 
         // Difficulty 0 cuts health by easyLevel, 2 adds hardLevel, any other value keeps it: 100
         // becomes 70 on easy, 135 on hard.
-        if (currentDifficultyLevel == 0)
+        if (currentDifficultyLevel == (int)difficulty.EASY)
             tmpPlane.Health = tmpPlane.Health - tmpPlane.Health * easyLevel;
-        else if (currentDifficultyLevel == 2)
+        else if (currentDifficultyLevel == (int)difficulty.HARD)
             tmpPlane.Health = tmpPlane.Health + tmpPlane.Health * hardLevel;
 
         tmpPlane.launchType = launchType;

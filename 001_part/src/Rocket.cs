@@ -18,11 +18,11 @@ public class Rocket : BulletBase
 	
 	void Start()
 	{
-		if(LevelConroller.instance.currentDifficultyLevel == 0)
+		if(LevelConroller.instance.currentDifficultyLevel == (int)LevelConroller.difficulty.EASY)
 		{
 			Damage = Damage - Damage*LevelConroller.instance.easyLevel;
 		}
-		else if(LevelConroller.instance.currentDifficultyLevel == 2)
+		else if(LevelConroller.instance.currentDifficultyLevel == (int)LevelConroller.difficulty.HARD)
 		{
 			Damage = Damage + Damage*LevelConroller.instance.hardLevel;
 		}
