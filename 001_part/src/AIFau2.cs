@@ -127,10 +127,9 @@ public class AIFau2 : MonoBehaviour
                 float distance = Vector3.Distance(hit.transform.position, explosionPos);
                 
                 // The closer the player is, the harder they get hit by the explosion
-                float force = 1;
                 // Linear falloff: at 5 units with explosionRadius 10, force is 0.5, giving half of
                 // Damage.
-                force = (1 - Mathf.Clamp01(distance / explosionRadius));
+                float force = (1 - Mathf.Clamp01(distance / explosionRadius));
                 force = force * Damage;
                 PlayerScript.instance.HitPlayer(force);
             }

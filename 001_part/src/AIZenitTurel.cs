@@ -223,7 +223,7 @@ public class AIZenitTurel : MonoBehaviour
 			Vector3 movementDir = PlayerScript.getPosition - Turret.transform.position;
 
 			if (bullet != null)
-				bullet.Launch(FirePos.position, Quaternion.identity, (float)BulletSpeed * movementDir.normalized);
+				bullet.Launch(FirePos.position, Quaternion.identity, BulletSpeed * movementDir.normalized);
 			
 			if(MuzzleObject)
 			{

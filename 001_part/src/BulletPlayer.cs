@@ -60,10 +60,9 @@ public class BulletPlayer : BulletBase {
         posOnScreen = Camera.main.WorldToScreenPoint(transf.position);
 
         Ray ray = Camera.main.ScreenPointToRay(posOnScreen);
-        Ray ray2 = new Ray(ray.origin, ray.direction);
 
         RaycastHit hit;
-        if (Physics.Raycast(ray2, out hit, 1000, layerMask))
+        if (Physics.Raycast(ray, out hit, 1000, layerMask))
         {
             if (hit.transform.CompareTag("Enemy"))
             {

@@ -241,8 +241,6 @@ public class LevelConroller : MonoBehaviour
                 SubTraectory SpawnWavePart = LevelEnemies[id].SubTraect[i];
                 if (!SpawnWavePart.spawned)
                 {
-                    float tmpSpawnCounter = SpawnWavePart.timeoutSpawn;
-
                     if (tr.transform)
                     {
                         // Sub-path i is taken as child i of the spawned copy, so SubTraect order
@@ -250,12 +248,10 @@ public class LevelConroller : MonoBehaviour
                         Transform currentTraectory = tr.transform.GetChild(i);
                         for (int t = 0; t < SpawnWavePart.count; t++)
                         {
-                            GameObject PlanePref = SpawnWavePart.EnemyPrefab;
-                            AIPlane.gunLaunch launch = SpawnWavePart.launchType;
                             // Plane t starts after timeoutSpawn * (t + 1) seconds: timeoutSpawn 2
                             // and count 3 give 2, 4 and 6 seconds.
-                            StartCoroutine(spawnEnemy(PlanePref, currentTraectory, tmpSpawnCounter * (t + 1),
-                                                      LevelEnemies[id].speed, launch,
+                            StartCoroutine(spawnEnemy(SpawnWavePart.EnemyPrefab, currentTraectory, SpawnWavePart.timeoutSpawn * (t + 1),
+                                                      LevelEnemies[id].speed, SpawnWavePart.launchType,
                                                       SpawnWavePart.BulletObject, SpawnWavePart.BulletSpeed,
                                                       SpawnWavePart.ShotCoolDown,
                                                       SpawnWavePart.AttackInterval, SpawnWavePart.ShotsPerAttack));

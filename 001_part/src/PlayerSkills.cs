@@ -317,7 +317,7 @@ public class PlayerSkills : MonoBehaviour {
 				}
 				if(GunSkills[i].skillType == EPlayerSkills.repair)
 				{
-					PlayerScript.instance.RepairSkillCount = (int)PlayerPrefs.GetInt("RepairSkill", 0);
+					PlayerScript.instance.RepairSkillCount = PlayerPrefs.GetInt("RepairSkill", 0);
 					PlayerScript.instance.RepairSkillEnable();
 				}
 				if(GunSkills[i].skillType == EPlayerSkills.gunSkill)

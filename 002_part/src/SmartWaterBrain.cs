@@ -174,7 +174,6 @@ public class SmartWaterBrain : MonoBehaviour {
 	/// </summary>
 	public virtual void InitShaders(){
 
-		bool get1 = true;
 
 
 		// The arrays are one longer than the path list. The loops below load every path, so only
@@ -182,18 +181,16 @@ public class SmartWaterBrain : MonoBehaviour {
 		storedmaterialwater = new Material[pathmaterial.Length+1];
 		storedmaterialunder = new Material[pathmaterial.Length+1];	
 		
-		int n4= 0;
-		for(n4=0;n4 < pathmaterial.Length;n4++){
+		for(int i=0;i < pathmaterial.Length;i++){
 
-			storedmaterialwater[n4] = (Material)Resources.Load(pathmaterial[n4], typeof(Material));
+			storedmaterialwater[i] = (Material)Resources.Load(pathmaterial[i], typeof(Material));
 
 
 		}
 
-		int n5= 0;
-		for(n5=0;n5 < pathsu.Length;n5++){
+		for(int i=0;i < pathsu.Length;i++){
 			
-			storedmaterialunder[n5] = (Material)Resources.Load(pathsu[n5], typeof(Material));
+			storedmaterialunder[i] = (Material)Resources.Load(pathsu[i], typeof(Material));
 			
 			
 		}
@@ -202,7 +199,7 @@ public class SmartWaterBrain : MonoBehaviour {
 
 
 		// Underwater with materialindependant set keeps the material assigned in the Inspector.
-		if(SmartWaterBrain.statusunderwater==get1){
+		if(SmartWaterBrain.statusunderwater){
 			if(materialindependant==false){
 				currentmaterial = storedmaterialunder[watertype];
 			}
@@ -212,11 +209,11 @@ public class SmartWaterBrain : MonoBehaviour {
 			// Independent mode reads the shader from the user's own material, so currentmaterial
 			// must already be set.
 			if(materialindependant==true){
-				currentshader = (Shader)currentmaterial.shader;
+				currentshader = currentmaterial.shader;
 				
 			}else{
-				currentmaterial = (Material)storedmaterialwater[watertype];
-				currentshader = (Shader)currentmaterial.shader;
+				currentmaterial = storedmaterialwater[watertype];
+				currentshader = currentmaterial.shader;
 			}
 			
 		}
@@ -232,7 +229,6 @@ public class SmartWaterBrain : MonoBehaviour {
 	/// </summary>
 	public virtual void LateUpdate(){
 
-		bool get1 = true;
 		SmartWaterBrain.mycamstatic = mycam;
 		// A zero texture size is replaced with 1000 before it reaches the shader.
 		if(texturesize == 0)
@@ -305,15 +301,12 @@ public class SmartWaterBrain : MonoBehaviour {
 		if(fixedypos){
 			
 			SmartWaterBrain.posy +=  Mathf.Sin(Time.time/4);
-			float z = Mathf.Sin(Time.time)*0.0005f;
 			Quaternion rotation = transform.rotation;
-			rotation.z = z;
+			rotation.z = Mathf.Sin(Time.time)*0.0005f;
 			transform.rotation = rotation;
-			float x;
 			
-			x = Mathf.Cos(Time.time)*0.0005f;
 			rotation = transform.rotation;
-			rotation.x = x;
+			rotation.x = Mathf.Cos(Time.time)*0.0005f;
 			transform.rotation = rotation;
 			
 			
@@ -322,8 +315,6 @@ public class SmartWaterBrain : MonoBehaviour {
 		
 		
 		
-		float gali;
-		gali = 0.5f;
 		
 		
 		
@@ -338,18 +329,18 @@ public class SmartWaterBrain : MonoBehaviour {
 		
 		// The choice is repeated every frame, so flipping statusunderwater or watertype takes
 		// effect immediately.
-		if(SmartWaterBrain.statusunderwater==get1){
+		if(SmartWaterBrain.statusunderwater){
 			if(materialindependant==false){
 				currentmaterial = storedmaterialunder[watertype];
 			}
 			
 		}else{
 			if(materialindependant==true){
-				currentshader = (Shader)currentmaterial.shader;
+				currentshader = currentmaterial.shader;
 				
 			}else{
-				currentmaterial = (Material)storedmaterialwater[watertype];
-				currentshader = (Shader)storedmaterialwater[watertype].shader;
+				currentmaterial = storedmaterialwater[watertype];
+				currentshader = storedmaterialwater[watertype].shader;
 			}
 			
 		}
@@ -384,7 +375,7 @@ public class SmartWaterBrain : MonoBehaviour {
 		currentmaterial.SetColor("_WaterColor",mainColor);		
 		// Tinting by the sun colour makes caustics and highlights follow the light's colour.
 		currentmaterial.SetColor("_CausticsColor", causticsColor*mysun.color);
-		currentmaterial.SetColor("_SpecularColor", specularColor*mysun.color*gali);
+		currentmaterial.SetColor("_SpecularColor", specularColor*mysun.color*0.5f);
 		currentmaterial.SetColor("_SunColor", mysun.color*5);
 		
 		// Inverted, so a larger sunspread sends a smaller shader value. Some types below resend it
