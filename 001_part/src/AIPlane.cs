@@ -371,11 +371,11 @@ public class AIPlane : MonoBehaviour
                 // bullets fly straight along the plane's nose.
                 AddForce = (PlayerScript.instance.transform.position - transform.position).normalized * BulletSpeed * 100;
             }
-            BulletBase  ObjB = BulletsManager.GetFreeBullet(BulletObject.name);
+            BulletBase  bullet = BulletsManager.GetFreeBullet(BulletObject.name);
             
             // If the pool has no free bullet the shot is dropped, but the cooldown is still set.
-            if(ObjB != null)
-                ObjB.Launch(transform.position + transform.right * Offset, transform.rotation, AddForce, bulletDamage);
+            if(bullet != null)
+                bullet.Launch(transform.position + transform.right * Offset, transform.rotation, AddForce, bulletDamage);
             
             shotCooldown      = ShotCoolDown;
         }

@@ -46,7 +46,7 @@ public class AITrain : MonoBehaviour
 		if (destroy) {
 			// A single roll per break-up, so every piece spins and drifts to the same side: below
 			// 51 to the right, otherwise to the left.
-			int expDist = Random.Range(0, 100);		
+			int sideSeed = Random.Range(0, 100);		
 			if (addPhysics) {
 				for (int i = 0; i < allObj.Length; i++){
 					if (allObj[i] && allObj[i].transform) {
@@ -60,8 +60,8 @@ public class AITrain : MonoBehaviour
 						}
 						allObj[i].gameObject.AddComponent<Rigidbody>();
 						allObj[i].gameObject.rigidbody.useGravity = false;
-						allObj[i].gameObject.rigidbody.AddTorque((expDist < 51 ? transform.right : -transform.right) * 800.0f);
-						allObj[i].gameObject.rigidbody.AddForce((expDist < 51 ? transform.right : -transform.right) * 90.0f);
+						allObj[i].gameObject.rigidbody.AddTorque((sideSeed < 51 ? transform.right : -transform.right) * 800.0f);
+						allObj[i].gameObject.rigidbody.AddForce((sideSeed < 51 ? transform.right : -transform.right) * 90.0f);
 						allObj[i].gameObject.rigidbody.AddForce(transform.forward * 90.0f);
 
 						// Explosions are staggered by index, 0.05 s apart, so child 20 goes off
@@ -113,9 +113,9 @@ public class AITrain : MonoBehaviour
 
 	void addCoin(){
 		if(monetObj){
-			int randID=UnityEngine.Random.Range(0,100);
+			int seed=UnityEngine.Random.Range(0,100);
 			// Range(0,100) yields 0 to 99, so a chance of N gives N percent.
-			if (randID<monetChance){
+			if (seed<monetChance){
 				for (int i=0;i<monetCount;i++){
 					// Integer Range gives offsets from -4 to 3, so coins scatter unevenly around
 					// the train.

@@ -182,10 +182,10 @@ public class AITurel : MonoBehaviour
 							tiltableGun.localEulerAngles = new Vector3(maxTilt, tiltableGun.localEulerAngles.y, tiltableGun.localEulerAngles.z);
 						}
 					}	
-					Vector3 foo = Camera.main.WorldToViewportPoint(this.transform.position);
+					Vector3 viewportPos = Camera.main.WorldToViewportPoint(this.transform.position);
 					// The turret counts down and fires only while its pivot lies inside the camera
 					// viewport and the player is within attackRadius.
-					if(foo.y < 1.0f && foo.x<1.0f && foo.y>0.0f && foo.x>0.0f && Vector3.Distance(transform.position, PlayerScript.getPosition)<attackRadius){	
+					if(viewportPos.y < 1.0f && viewportPos.x<1.0f && viewportPos.y>0.0f && viewportPos.x>0.0f && Vector3.Distance(transform.position, PlayerScript.getPosition)<attackRadius){	
 						if (attackIntervalCount>0) {
 							//Fire interval
 							attackIntervalCount-=Time.deltaTime;
@@ -285,8 +285,8 @@ public class AITurel : MonoBehaviour
 
 	void addCoin(){
 		if(monetObj){
-			int randID=UnityEngine.Random.Range(0,100);
-			if (randID<monetChance){
+			int seed=UnityEngine.Random.Range(0,100);
+			if (seed<monetChance){
 				for (int i=0;i<monetCount;i++){
 					Vector3 pos = new Vector3(UnityEngine.Random.Range(-4,4),transform.localPosition.y,UnityEngine.Random.Range(-4,4));
 					Instantiate(monetObj, transform.TransformPoint(pos), Quaternion.identity);

@@ -272,14 +272,14 @@ public class LevelConroller : MonoBehaviour
                                    float AttackInterval, int ShotsPerAttack)
     {
         yield return new WaitForSeconds(waitTime);
-        SpawnEnemy2(type, traectory, speed, launchType,
+        CreateEnemy(type, traectory, speed, launchType,
                     BulletObject, BulletSpeed, ShotCoolDown, AttackInterval, ShotsPerAttack);
     }
 
     /// <summary>
     /// Builds one enemy plane on the given path and applies level stats and difficulty to it.
     /// </summary>
-    void SpawnEnemy2(GameObject type, Transform traectory, float speed, AIPlane.gunLaunch launchType,
+    void CreateEnemy(GameObject type, Transform traectory, float speed, AIPlane.gunLaunch launchType,
                      Transform BulletObject, int BulletSpeed,
                      float ShotCoolDown,
                      float AttackInterval, int ShotsPerAttack)

@@ -535,7 +535,7 @@ public class PlayerSkills : MonoBehaviour {
 	/// </summary>
 	public void setActiveGun()
 	{
-		bool flag = false;
+		bool gunActivated = false;
 		for(int i = 0; i < GunSkills.Count; i++)
 		{
 			if(GunSkills[i].Selected && GunSkills[i].skillType == EPlayerSkills.gunSkill )
@@ -550,12 +550,12 @@ public class PlayerSkills : MonoBehaviour {
                     PlayerPrefs.SetString(CUR_GUN_KEY, currentGunName);
 					
 					GunSkills[i].EnableFrame(true);
-					flag = true;
+					gunActivated = true;
 				}
 			}
 		}
 		//Clean other activated skills
-		if(flag)
+		if(gunActivated)
 		{
 			cleanActiveGun();
 		}
