@@ -50,7 +50,7 @@ public class ParticlePeriods : MonoBehaviour {
 		}
 		
 		for (int i = 0; i < WeatherParticles.Count; i++) {
-			WeatherParticles[i].emissionRate = (emissionCurrent);
+			WeatherParticles[i].emissionRate = emissionCurrent;
 		}
 	}
 	

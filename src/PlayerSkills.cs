@@ -117,7 +117,7 @@ public class PlayerSkills : MonoBehaviour {
 
         AirstormSaves.AirstormSaves saveData = serializer_.Deserialize(file_stream, null, typeof(AirstormSaves.AirstormSaves)) as AirstormSaves.AirstormSaves;
         file_stream.Close();
-        if ((saveData != null) && (saveData.saves != default(List<AirstormSaves.PlayerSaveData>)))
+        if ((saveData != null) && (saveData.saves != null))
         {
             for (int i = 0; i < saveData.saves.Count; i++)
             {
@@ -153,7 +153,7 @@ public class PlayerSkills : MonoBehaviour {
 
         AirstormSaves.AirstormSaves saveData = serializer_.Deserialize(file_stream, null, typeof(AirstormSaves.AirstormSaves)) as AirstormSaves.AirstormSaves;
         file_stream.Close();
-        if ((saveData != null) && (saveData.saves != default(List<AirstormSaves.PlayerSaveData>)))
+        if ((saveData != null) && (saveData.saves != null))
         {
             for (int i = 0; i < saveData.saves.Count; i++)
             {
@@ -454,7 +454,7 @@ public class PlayerSkills : MonoBehaviour {
 					{
 						Debug.Log("Check Level" + level_i);
 					}
-						enableRockets((GunSkills[i]));
+						enableRockets(GunSkills[i]);
 				
 			}else
 			{
@@ -614,7 +614,7 @@ public class PlayerSkills : MonoBehaviour {
                     if (openState <= 6)
                     {
                         PlayerPrefs.SetInt(GunSkills[i].name, openState);
-						this.enableRockets((GunSkills[i]));
+						this.enableRockets(GunSkills[i]);
 						if(GunSkills[i].skillType == EPlayerSkills.gunSkill)
                         {
 							this.setActiveGun();
